@@ -247,8 +247,8 @@ public class GameManager : Singletone<GameManager>
 	//Comprobar si un nivel esta completado por el tiempo
 	public bool GetIsLevelComplete(int level)
 	{
-		if(gameModeChoosed == modeChoosed.Championship) return raceSuccessChampionshipTime[(worldSelected-1)*levelsPerWorld + level] == 0 ? false:true;
-		return raceSuccessTime[(worldSelected-1)*levelsPerWorld + level] == 0 ? false:true;		
+		if(gameModeChoosed == modeChoosed.Championship) return raceSuccessChampionshipTime[worldSelected*levelsPerWorld + level] == 0 ? false:true;
+		return raceSuccessTime[worldSelected*levelsPerWorld + level] == 0 ? false:true;		
 	}
 	
 
@@ -314,7 +314,7 @@ public class GameManager : Singletone<GameManager>
 		//si todos estan superados, desbloqueamos el mundo
 		if (unlocked) 
 		{
-			if(worldUnlocked < worldSelected+2)
+			if(worldUnlocked < Mathf.Min(worldSelected+2, numWorlds))
 			{
 				worldUnlocked = worldSelected+2;
 				worldUnlocked = Mathf.Clamp(worldUnlocked, 1, numWorlds);

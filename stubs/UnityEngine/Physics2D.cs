@@ -1,0 +1,185 @@
+// Stand-in for Unity's 2D physics, plain: bodies keep and integrate their velocities, colliders
+// have world bounds, rays and lines hit the nearest collider on the layer mask, and triggers get
+// OnTriggerEnter2D then OnTriggerStay2D. No gravity, contacts or friction.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Rigidbody2D : Component
+	{
+		public Vector2 velocity;
+		public float angularVelocity;
+		public float drag;
+		public float angularDrag = 0.05f;
+		public float mass = 1f;
+		public Vector2 centerOfMass;
+		public bool fixedAngle;
+		public bool isKinematic;
+
+		public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
+		public void AddRelativeForce(Vector2 force) { AddForce(transform.rotation * (Vector3)force); }
+		public void AddTorque(float torque) { if (!fixedAngle) angularVelocity += torque / mass * Time.fixedDeltaTime * Mathf.Rad2Deg; }
+
+		internal void Step(float dt)
+		{
+			velocity *= 1f / (1f + drag * dt);
+			transform.position += (Vector3)(velocity * dt);
+			if (fixedAngle) angularVelocity = 0;
+			else transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
+		}
+	}
+
+	public abstract class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+		public Vector2 center;
+		public abstract Bounds bounds { get; }
+
+		protected Bounds WorldBox(Vector2 min, Vector2 max)
+		{
+			Bounds b = new Bounds(transform.TransformPoint(new Vector3(min.x, min.y, 0)), Vector3.zero);
+			b.Encapsulate(transform.TransformPoint(new Vector3(max.x, min.y, 0)));
+			b.Encapsulate(transform.TransformPoint(new Vector3(min.x, max.y, 0)));
+			b.Encapsulate(transform.TransformPoint(new Vector3(max.x, max.y, 0)));
+			return b;
+		}
+
+		internal virtual float? Intersect(Vector2 origin, Vector2 dir, float distance, out Vector2 normal)
+		{
+			// Slab test against the world box.
+			Bounds b = bounds;
+			float tMin = 0, tMax = distance;
+			normal = -dir;
+			for (int axis = 0; axis < 2; axis++)
+			{
+				float o = axis == 0 ? origin.x : origin.y, d = axis == 0 ? dir.x : dir.y;
+				float lo = b.min[axis], hi = b.max[axis];
+				if (Math.Abs(d) < 1e-8f) { if (o < lo || o > hi) return null; continue; }
+				float t1 = (lo - o) / d, t2 = (hi - o) / d;
+				float sign = -1;
+				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; sign = 1; }
+				if (t1 > tMin) { tMin = t1; normal = axis == 0 ? new Vector2(sign, 0) : new Vector2(0, sign); }
+				tMax = Math.Min(tMax, t2);
+				if (tMin > tMax) return null;
+			}
+			return tMin;
+		}
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+		public override Bounds bounds { get { return WorldBox(center - size / 2, center + size / 2); } }
+	}
+
+	public class PolygonCollider2D : Collider2D
+	{
+		public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+		public override Bounds bounds
+		{
+			get { return WorldBox(center + new Vector2(points.Min(p => p.x), points.Min(p => p.y)), center + new Vector2(points.Max(p => p.x), points.Max(p => p.y))); }
+		}
+	}
+
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius = 0.5f;
+		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
+		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), new Vector3(2, 2, 0) * WorldRadius); } }
+
+		internal override float? Intersect(Vector2 origin, Vector2 dir, float distance, out Vector2 normal)
+		{
+			Vector2 c = transform.TransformPoint(center);
+			float r = WorldRadius;
+			Vector2 oc = origin - c;
+			normal = -dir;
+			if (oc.magnitude <= r) return 0;
+			float b = Vector2.Dot(oc, dir), q = Vector2.Dot(oc, oc) - r * r, disc = b * b - q;
+			if (disc < 0) return null;
+			float t = -b - (float)Math.Sqrt(disc);
+			if (t < 0 || t > distance) return null;
+			normal = (origin + dir * t - c).normalized;
+			return t;
+		}
+	}
+
+	public struct JointSuspension2D { public float dampingRatio, frequency, angle; }
+
+	public class Joint2D : Behaviour { public Rigidbody2D connectedBody; }
+	public class SpringJoint2D : Joint2D
+	{
+		public Vector2 anchor, connectedAnchor;
+		public float distance = 1f, frequency = 1f, dampingRatio;
+	}
+	public class WheelJoint2D : Joint2D { public JointSuspension2D suspension; public Vector2 anchor, connectedAnchor; }
+
+	public struct RaycastHit2D
+	{
+		public Collider2D collider;
+		public Vector2 point, normal;
+		public float distance, fraction;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+	}
+
+	public static class Physics2D
+	{
+		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+		static IEnumerable<Collider2D> Colliders()
+		{
+			return Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToArray();
+		}
+
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+		{
+			RaycastHit2D best = new RaycastHit2D();
+			float bestT = float.MaxValue;
+			Vector2 dir = direction.normalized;
+			foreach (Collider2D c in Colliders())
+			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				float? t = c.Intersect(origin, dir, distance, out Vector2 normal);
+				if (t == null || t.Value >= bestT) continue;
+				bestT = t.Value;
+				best = new RaycastHit2D { collider = c, point = origin + dir * t.Value, normal = normal, distance = t.Value, fraction = distance > 0 ? t.Value / distance : 0 };
+			}
+			return best;
+		}
+
+		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask)
+		{
+			return Raycast(start, end - start, (end - start).magnitude, layerMask);
+		}
+
+		/// <summary>One physics step: bodies move by their velocities, then triggers are told of overlaps.</summary>
+		internal static void Step(float dt)
+		{
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>()) if (!body.isKinematic) body.Step(dt);
+
+			Collider2D[] all = Colliders().ToArray();
+			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+			foreach (Collider2D trigger in all.Where(c => c.isTrigger))
+				foreach (Collider2D other in all)
+				{
+					if (other == trigger || other.transform.root == trigger.transform.root) continue;
+					Bounds a = trigger.bounds, b = other.bounds;
+					if (a.min.x > b.max.x || a.max.x < b.min.x || a.min.y > b.max.y || a.max.y < b.min.y) continue;
+					now.Add((trigger, other));
+					string message = touching.Contains((trigger, other)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+					if (trigger) Tell(trigger.gameObject, message, other);
+					if (other && trigger) Tell(other.gameObject, message, trigger);
+				}
+			touching = now;
+		}
+
+		static void Tell(GameObject go, string message, Collider2D other)
+		{
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+				if (mb.awoken) Engine.Call(mb, message, other);
+		}
+	}
+}

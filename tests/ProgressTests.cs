@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+public class ProgressTests
+{
+	[Fact]
+	public void WonLevelIsKeptAcrossRestart()
+	{
+		string prefs = Play.Start();
+		GameManager gm = Singletone<GameManager>.instance;
+		gm.SetSelectedWorld(0);
+		gm.SetSelectedLevel(1);
+		gm.LevelComplete(25, 83);
+
+		Play.Start(prefs);
+		gm = Singletone<GameManager>.instance;
+		Assert.True(gm.GetIsLevelComplete(1));
+		Assert.False(gm.GetIsLevelComplete(2));
+		Assert.Equal(2, gm.GetLevel());
+		Assert.Equal(2, gm.GetSelectedLevel());
+	}
+}
