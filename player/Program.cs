@@ -92,18 +92,21 @@ public static class Commands
 		Press(go, false);
 	}
 
+	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
 	/// <summary>The loaded level, and each active object with a label, a sprite or a slider.</summary>
 	public static string Show()
 	{
 		string s = "level " + Application.loadedLevel + "\n";
 		foreach (GameObject go in Engine.SceneObjects().Where(g => g.activeInHierarchy))
 		{
+			string name = PathOf(go.transform);
 			foreach (UILabel label in go.GetComponents<UILabel>())
-				s += "  " + go.name + ": label \"" + label.text + "\"" + (label.enabled ? "" : " (hidden)") + "\n";
+				s += "  " + name + ": label \"" + label.text + "\"" + (label.enabled ? "" : " (hidden)") + "\n";
 			foreach (UISprite sprite in go.GetComponents<UISprite>())
-				s += "  " + go.name + ": sprite \"" + sprite.spriteName + "\" " + (sprite.enabled ? "shown" : "hidden") + (sprite.color == Color.black ? " black" : "") + "\n";
+				s += "  " + name + ": sprite \"" + sprite.spriteName + "\" " + (sprite.enabled ? "shown" : "hidden") + (sprite.color == Color.black ? " black" : "") + "\n";
 			foreach (UIProgressBar bar in go.GetComponents<UIProgressBar>())
-				s += "  " + go.name + ": " + (bar is UISlider ? "slider " : "bar ") + bar.value.ToString("0.00", CultureInfo.InvariantCulture) + "\n";
+				s += "  " + name + ": " + (bar is UISlider ? "slider " : "bar ") + bar.value.ToString("0.00", CultureInfo.InvariantCulture) + "\n";
 		}
 		return s;
 	}

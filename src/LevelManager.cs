@@ -72,6 +72,17 @@ public class LevelManager : Singletone<LevelManager>
 		}
 	}
 	
+	/// <summary>
+	/// The end point's trigger: the car reaching it while still controllable wins the race.
+	/// </summary>
+	void OnTriggerEnter2D (Collider2D other)
+	{
+		if(other.transform.root.tag == "Car" && GetCar().IsCarControlable())
+		{
+			EndGame();
+		}
+	}
+	
 	public string GetCurrentTime()
 	{
 		return timeCounter.GetFormattedTotalTimePlayed();

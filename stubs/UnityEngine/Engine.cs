@@ -352,7 +352,7 @@ namespace UnityEngine
 
 		static GameObject CopyObject(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> made)
 		{
-			GameObject go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+			GameObject go = new GameObject(parent == null ? src.name + "(Clone)" : src.name) { tag = src.tag, layer = src.layer };
 			go.activeSelfValue = src.activeSelfValue;
 			map[src] = go; map[src.transform] = go.transform;
 			Transform t = go.transform;
