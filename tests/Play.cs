@@ -20,6 +20,25 @@ public static class Play
 		return PlayerPrefs.FilePath;
 	}
 
+	/// <summary>A new PlayerPrefs file holding the given keys and int values, as a saved game.</summary>
+	public static string Saved(params object[] keysAndValues)
+	{
+		PlayerPrefs.FilePath = NewPrefs();
+		for (int i = 0; i < keysAndValues.Length; i += 2) PlayerPrefs.SetInt((string)keysAndValues[i], (int)keysAndValues[i + 1]);
+		return PlayerPrefs.FilePath;
+	}
+
+	/// <summary>Starts from the saved game and goes straight to a scene, as the menus would.</summary>
+	public static void StartIn(int scene, string prefs)
+	{
+		Start(prefs);
+		Do("wait 0.1");
+		Engine.LoadLevelNow(scene);
+		Do("wait 0.1");
+	}
+
+	public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+
 	/// <summary>Runs the commands, one a line, and returns their output with Debug's lines.</summary>
 	public static string Do(params string[] commands)
 	{
