@@ -33,13 +33,14 @@ public static class Commands
 	public static string Run(string line)
 	{
 		string[] p = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		Action events = null;
 		switch (p[0])
 		{
 			case "wait": Engine.Run(Number(p[1])); return "";
-			case "press": Press(Find(p[1]), true); Press(Find(p[1]), false); break;
-			case "hold": Press(Find(p[1]), true); break;
-			case "release": Press(Find(p[1]), false); break;
-			case "drag": Drag(Find(p[1]), Number(p[2])); break;
+			case "press": { GameObject go = Find(p[1]); events = () => { Press(go, true); Press(go, false); }; break; }
+			case "hold": { GameObject go = Find(p[1]); events = () => Press(go, true); break; }
+			case "release": { GameObject go = Find(p[1]); events = () => Press(go, false); break; }
+			case "drag": { GameObject go = Find(p[1]); float dx = Number(p[2]); events = () => Drag(go, dx); break; }
 			case "key": Input.PressKey(Key(p[1])); break;
 			case "keyhold": Input.SetKey(Key(p[1]), true); return "";
 			case "keyrelease": Input.SetKey(Key(p[1]), false); return "";
@@ -49,13 +50,14 @@ public static class Commands
 			case "slide":
 				UISlider slider = Find(p[1]).GetComponent<UISlider>();
 				if (slider == null) throw new CommandException(p[1] + " has no slider");
-				slider.value = Number(p[2]);
+				float value = Number(p[2]);
+				events = () => slider.value = value;
 				break;
 			case "show": return Show();
 			case "quit": Application.Quit(); return "";
 			default: throw new CommandException("unknown command");
 		}
-		Engine.Frame();
+		Engine.Frame(events);
 		return "";
 	}
 

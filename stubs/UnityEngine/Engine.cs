@@ -82,7 +82,8 @@ namespace UnityEngine
 			for (int i = 0; i < frames && !QuitRequested; i++) Frame();
 		}
 
-		public static void Frame()
+		/// <summary>One frame; events (touches, as NGUI's camera sends them) come after Start, before Update.</summary>
+		public static void Frame(Action events = null)
 		{
 			Time.BeginFrame(FrameStep);
 			RunStarts();
@@ -92,6 +93,7 @@ namespace UnityEngine
 				Physics2D.Step(Time.deltaTime);
 			}
 			RunStarts();
+			events?.Invoke();
 			Broadcast("Update");
 			RunInvokes();
 			RunRoutines(false);
