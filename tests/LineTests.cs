@@ -62,7 +62,7 @@ public class LineTests
 	public void ThickLinesRefuseOddPointsAndTooManyVertices()
 	{
 		PlayWithCamera();
-		string log = Capture(() =>
+		string log = Play.Log(() =>
 		{
 			Assert.Null(IPLinesPro.Line(new Vector3[3], Color.red, 4, TypeLine.Line));
 			Assert.Null(IPLinesPro.Line(new Vector3[40000], Color.red, 4, TypeLine.Line));
@@ -111,15 +111,6 @@ public class LineTests
 		Assert.Equal("Particles/Additive", IPLinesPro.GetMaterial().shader.name);
 	}
 
-	static string Capture(System.Action action)
-	{
-		System.IO.TextWriter before = System.Console.Out;
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		try { action(); } finally { System.Console.SetOut(before); }
-		return output.ToString();
-	}
-
 	static Transform LineOf(IPLineProRenderer renderer) { return renderer.transform.FindChild("LineProRenderer Line"); }
 
 	[Fact]
@@ -139,7 +130,7 @@ public class LineTests
 		Assert.Equal(0.5f, Vector3.Distance(mesh.vertices[0], mesh.vertices[1]), 3);
 
 		renderer.SetVertexCount(3);
-		Assert.Contains("needs an even number of points", Capture(() => Engine.Frame()));
+		Assert.Contains("needs an even number of points", Play.Log(() => Engine.Frame()));
 		Assert.Equal(8, MeshOf(LineOf(renderer).gameObject).vertexCount);
 		renderer.isStripLine = true;
 		renderer.UpdateLine();

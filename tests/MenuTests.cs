@@ -161,11 +161,11 @@ public class MenuTests
 		string prefs = Play.Start();
 		Singleton settings = Singletone<Singleton>.instance;
 		Play.Do("wait 0.1");
-		Assert.Contains("Handheld.Vibrate", CaptureVibrate(settings));
+		Assert.Contains("Handheld.Vibrate", Play.Log(settings.Vibrate));
 		settings.ChangeVibration();
 		settings.userInputChoice = Singleton.InputTypes.Joystick;
 		settings.WriteValues();
-		Assert.Equal("", CaptureVibrate(settings));
+		Assert.Equal("", Play.Log(settings.Vibrate));
 
 		Play.Start(prefs);
 		settings = Singletone<Singleton>.instance;
@@ -180,16 +180,6 @@ public class MenuTests
 		Play.Do("wait 0.1");
 		Assert.True(Singletone<Singleton>.instance.GetVibration());
 		Assert.Equal(1, Manager.worldUnlocked);
-	}
-
-	static string CaptureVibrate(Singleton settings)
-	{
-		System.IO.TextWriter before = System.Console.Out;
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		settings.Vibrate();
-		System.Console.SetOut(before);
-		return output.ToString();
 	}
 
 	[Fact]

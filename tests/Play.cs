@@ -8,7 +8,10 @@ using UnityEngine;
 
 public static class Play
 {
-	public static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"); }
+	static readonly string folder = Directory.CreateTempSubdirectory("game-tests-").FullName;
+	static Play() { AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(folder, true); }
+
+	public static string NewPrefs() { return Path.Combine(folder, Guid.NewGuid() + ".txt"); }
 
 	/// <summary>A fresh engine, scene 0 loaded from the given (or a new) PlayerPrefs file.</summary>
 	public static string Start(string prefs = null)
@@ -42,10 +45,16 @@ public static class Play
 	/// <summary>Runs the commands, one a line, and returns their output with Debug's lines.</summary>
 	public static string Do(params string[] commands)
 	{
+		return Log(() => { foreach (string c in commands) Console.Write(Commands.Run(c)); });
+	}
+
+	/// <summary>What the action printed, Debug's lines included.</summary>
+	public static string Log(Action action)
+	{
 		TextWriter before = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
-		try { foreach (string c in commands) output.Write(Commands.Run(c)); }
+		try { action(); }
 		finally { Console.SetOut(before); }
 		return output.ToString();
 	}

@@ -214,17 +214,17 @@ public class RaceTests
 		Assert.False(Manager.GetIsLevelComplete(1));
 	}
 
-	static void WinLastLevelOf(int world)
+	static string WinLastLevelOf(int world)
 	{
 		StartRace("worldUnlocked", world + 1, "worldSelected", world, "levelUnlocked", 4, "levelSelected", 4,
 			"raceChampionshipTime_" + (world * 4 + 1), 30, "raceChampionshipTime_" + (world * 4 + 2), 30, "raceChampionshipTime_" + (world * 4 + 3), 30);
-		Manager.LevelComplete(10, 40);
+		return Play.Log(() => Manager.LevelComplete(10, 40));
 	}
 
 	[Fact]
 	public void LastLevelUnlocksNextWorldButNotPastTheLast()
 	{
-		WinLastLevelOf(0);
+		Assert.Contains("reportAchievement achievement_desert_completed", WinLastLevelOf(0));
 		Assert.Equal(2, Manager.worldUnlocked);
 		Assert.Equal(1, Manager.GetSelectedWorld());
 		Assert.Equal(1, Manager.GetSelectedLevel());

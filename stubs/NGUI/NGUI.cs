@@ -70,7 +70,6 @@ public class UISlider : UIProgressBar { }
 public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 
 	public void AddChild(Transform child)
 	{

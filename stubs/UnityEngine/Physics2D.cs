@@ -12,11 +12,9 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float angularVelocity;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public float mass = 1f;
 		public Vector2 centerOfMass;
 		public bool fixedAngle;
-		public bool isKinematic;
 
 		public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
 		public void AddRelativeForce(Vector2 force) { AddForce(transform.rotation * (Vector3)force); }
@@ -70,7 +68,7 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		public override Bounds bounds { get { return WorldBox(center - size / 2, center + size / 2); } }
 	}
 
@@ -110,10 +108,10 @@ namespace UnityEngine
 	public class Joint2D : Behaviour { public Rigidbody2D connectedBody; }
 	public class SpringJoint2D : Joint2D
 	{
-		public Vector2 anchor, connectedAnchor;
-		public float distance = 1f, frequency = 1f, dampingRatio;
+		public Vector2 connectedAnchor;
+		public float distance = 1f, frequency = 1f;
 	}
-	public class WheelJoint2D : Joint2D { public JointSuspension2D suspension; public Vector2 anchor, connectedAnchor; }
+	public class WheelJoint2D : Joint2D { public JointSuspension2D suspension; }
 
 	public struct RaycastHit2D
 	{
@@ -158,7 +156,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Engine.SceneObjects())
 				if (go.activeInHierarchy)
-					foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>()) if (!body.isKinematic) body.Step(dt);
+					foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>()) body.Step(dt);
 
 			Collider2D[] all = Colliders().ToArray();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();

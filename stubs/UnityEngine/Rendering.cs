@@ -78,7 +78,7 @@ namespace UnityEngine
 		public Color GetColor(string property) { return colorValues.TryGetValue(property, out Color c) ? c : Color.white; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture2D : Object
 	{
@@ -157,7 +157,7 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		/// <summary>The sprite's size in units, centred on the object (a placeholder for the sprite's art).</summary>
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		public Color color = Color.white;
 		protected override Bounds LocalBounds { get { return new Bounds(Vector3.zero, size); } }
 	}
@@ -247,12 +247,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
 		/// <summary>Plays the clip, if there is one, from its start.</summary>
 		public void Play() { playing = clip != null; }
-		public void Stop() { playing = false; }
 	}
 
 	public class Animation : Behaviour
@@ -263,7 +261,7 @@ namespace UnityEngine
 		public void Rewind() { time = 0; }
 	}
 
-	public class ParticleEmitter : Component { public float minEmission, maxEmission; }
+	public class ParticleEmitter : Component { public float maxEmission; }
 	public class ParticleAnimator : Component
 	{
 		public Vector3 force;

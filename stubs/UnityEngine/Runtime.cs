@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; }
 	}
 
-	public enum KeyCode { None, Escape, Space, R, LeftArrow, RightArrow, UpArrow, DownArrow, Return }
+	public enum KeyCode { None, Escape, Space, R }
 
 	/// <summary>Input as the host sets it: keys, buttons, axes and the accelerometer.</summary>
 	public static class Input
@@ -103,7 +103,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 
 		public Vector3 position
 		{
@@ -66,7 +65,6 @@ namespace UnityEngine
 			foreach (Transform t in children) if (t.name == name && !t.destroyed) return t;
 			return null;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }
