@@ -13,14 +13,14 @@ public static partial class Scenes
 		return go;
 	}
 
-	static T Component<T>(string name, Vector3 position, Transform parent = null) where T : Component
+	static T Placed<T>(string name, Vector3 position, Transform parent = null) where T : Component
 	{
 		return Place(name, position, parent).AddComponent<T>();
 	}
 
 	static void Pickup(string name, PickupDetector.pickupType type, float x)
 	{
-		CircleCollider2D trigger = Component<CircleCollider2D>(name, new Vector3(x, 1.5f, 0));
+		CircleCollider2D trigger = Placed<CircleCollider2D>(name, new Vector3(x, 1.5f, 0));
 		trigger.isTrigger = true;
 		trigger.gameObject.AddComponent<SpriteRenderer>();
 		trigger.gameObject.AddComponent<PickupDetector>().PickupType = type;
@@ -28,13 +28,13 @@ public static partial class Scenes
 
 	static void Race()
 	{
-		BoxCollider2D ground = Component<BoxCollider2D>("Ground", new Vector3(100, -1, 0));
+		BoxCollider2D ground = Placed<BoxCollider2D>("Ground", new Vector3(100, -1, 0));
 		ground.size = new Vector2(240, 2);
 		ground.gameObject.layer = GroundLayer;
 		Place("SpawnPoint", new Vector3(0, 0.9f, 0)).tag = "SpawnPoint";
 
 		// The end point's trigger; the race's LevelManager sits on it.
-		BoxCollider2D end = Component<BoxCollider2D>("EndPoint", new Vector3(200, 2, 0));
+		BoxCollider2D end = Placed<BoxCollider2D>("EndPoint", new Vector3(200, 2, 0));
 		end.tag = "EndPoint";
 		end.isTrigger = true;
 		end.size = new Vector2(1, 6);
@@ -66,7 +66,7 @@ public static partial class Scenes
 		car.tag = "Car";
 		Transform body = Make("Body2D", car.transform).transform;
 		body.gameObject.AddComponent<Rigidbody2D>().mass = 10;
-		Component<PolygonCollider2D>("RacerPolygonCollider", Vector3.zero, body);
+		Placed<PolygonCollider2D>("RacerPolygonCollider", Vector3.zero, body);
 		Transform com = Make("CoM2D", body).transform;
 		Place("CoM2DAccel", new Vector3(-0.3f, -0.1f, 0), com);
 		Place("CoM2DStop", new Vector3(0.3f, -0.1f, 0), com);
@@ -91,9 +91,9 @@ public static partial class Scenes
 			body.gameObject.AddComponent<WheelJoint2D>().connectedBody = wheels[i];
 		}
 		// The suspension arms turn toward their wheels; the driver keeps his angle.
-		Component<SpriteRenderer>("FrontSuspension", new Vector3(0.8f, 0, 0), body).gameObject.AddComponent<LookAt2DSuspension>().target = wheels[0].transform;
-		Component<SpriteRenderer>("RearSuspension", new Vector3(-0.8f, 0, 0), body).gameObject.AddComponent<LookAt2D>().target = wheels[1].transform;
-		Component<SpriteRenderer>("Driver", new Vector3(0, 0.5f, 0), body).gameObject.AddComponent<FixedAngle>();
+		Placed<SpriteRenderer>("FrontSuspension", new Vector3(0.8f, 0, 0), body).gameObject.AddComponent<LookAt2DSuspension>().target = wheels[0].transform;
+		Placed<SpriteRenderer>("RearSuspension", new Vector3(-0.8f, 0, 0), body).gameObject.AddComponent<LookAt2D>().target = wheels[1].transform;
+		Placed<SpriteRenderer>("Driver", new Vector3(0, 0.5f, 0), body).gameObject.AddComponent<FixedAngle>();
 
 		Move2Dv2 move = car.AddComponent<Move2Dv2>();
 		move.showDebug = false;

@@ -53,7 +53,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Builds objects with their Awake held until all of them exist, as a scene or prefab load does.</summary>
-		public static void Build(Action build)
+		static void Build(Action build)
 		{
 			List<MonoBehaviour> outer = pendingAwake;
 			pendingAwake = new List<MonoBehaviour>();

@@ -33,8 +33,7 @@ namespace UnityEngine
 		/// <summary>Clones a GameObject's whole hierarchy (or a component's GameObject) into the scene.</summary>
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source == null) return original.CloneAsset();
+			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			GameObject clone = Engine.CloneHierarchy(source);
 			if (original is Component c) return clone.GetComponent(c.GetType());
 			return clone;
@@ -47,7 +46,6 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return o;
 		}
-		internal virtual Object CloneAsset() { return (Object)MemberwiseClone(); }
 		internal object CopyComponent() { return MemberwiseClone(); }
 
 		public static void Destroy(Object o) { if (!IsNull(o)) Engine.DestroyLater(o); }
