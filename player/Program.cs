@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -96,7 +97,10 @@ public static class Commands
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-	/// <summary>The loaded level, and each active object with a label, a sprite or a slider.</summary>
+	static string Format(float value) { return value.ToString("0.00", CultureInfo.InvariantCulture); }
+
+	/// <summary>The loaded level; each active object with a label, a sprite (its angle when turned), a slider, a
+	/// script that takes a touch or a sound playing; the main camera's position.</summary>
 	public static string Show()
 	{
 		string s = "level " + Application.loadedLevel + "\n";
@@ -105,11 +109,18 @@ public static class Commands
 			string name = PathOf(go.transform);
 			foreach (UILabel label in go.GetComponents<UILabel>())
 				s += "  " + name + ": label \"" + label.text + "\"" + (label.enabled ? "" : " (hidden)") + "\n";
+			float angle = go.transform.localEulerAngles.z;
 			foreach (UISprite sprite in go.GetComponents<UISprite>())
-				s += "  " + name + ": sprite \"" + sprite.spriteName + "\" " + (sprite.enabled ? "shown" : "hidden") + (sprite.color == Color.black ? " black" : "") + "\n";
+				s += "  " + name + ": sprite \"" + sprite.spriteName + "\" " + (sprite.enabled ? "shown" : "hidden") + (sprite.color == Color.black ? " black" : "")
+					+ (angle != 0 ? " turned " + Format(angle) : "") + "\n";
 			foreach (UIProgressBar bar in go.GetComponents<UIProgressBar>())
-				s += "  " + name + ": " + (bar is UISlider ? "slider " : "bar ") + bar.value.ToString("0.00", CultureInfo.InvariantCulture) + "\n";
+				s += "  " + name + ": " + (bar is UISlider ? "slider " : "bar ") + Format(bar.value) + "\n";
+			if (go.GetComponents<MonoBehaviour>().Any(mb => mb.GetType().GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+				s += "  " + name + ": takes a touch\n";
+			foreach (AudioSource audio in go.GetComponents<AudioSource>().Where(a => a.isPlaying))
+				s += "  " + name + ": sound \"" + audio.clip.name + "\" volume " + Format(audio.volume) + "\n";
 		}
+		if (Camera.main != null) s += "  camera at " + Camera.main.transform.position + "\n";
 		return s;
 	}
 }

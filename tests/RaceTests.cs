@@ -27,15 +27,17 @@ public class RaceTests
 		for (int mode = 0; mode < 4; mode++)
 		{
 			StartRace("Tipo Control", mode);
-			Play.Do(fire[mode], "wait 0.2");
+			Play.Do(fire[mode], "wait 2");
 			Assert.True(Wheel("FrontWheel").angularVelocity < 0 && Wheel("RearWheel").angularVelocity < 0);
-			Play.Do(fire[mode].Replace("hold", "release").Replace(" 1", " 0"), brake[mode], "wait 1");
+			float speed = Body.velocity.x;
+			Assert.True(speed > 0 && Body.transform.position.x > 0.1f);
+			Play.Do(fire[mode].Replace("hold", "release").Replace(" 1", " 0"), brake[mode], "wait 0.1");
 			Assert.True(Car.CarHandbrake);
+			Assert.True(Wheel("FrontWheel").fixedAngle);
+			Assert.True(Body.velocity.x < speed * 0.9f);
+			Play.Do("wait 1");
 			Assert.True(Wheel("RearWheel").angularVelocity > 0);
 		}
-		Body.velocity = new Vector2(5, 0);
-		Play.Do("wait 0.1");
-		Assert.True(Wheel("FrontWheel").fixedAngle);
 	}
 
 	[Fact]
@@ -49,6 +51,8 @@ public class RaceTests
 		PutCar(0);
 		Body.transform.rotation = Quaternion.identity;
 		Body.velocity = new Vector2(50, 0);
+		// The wheels roll at the body's speed, so the ground takes none of it.
+		Wheel("FrontWheel").angularVelocity = Wheel("RearWheel").angularVelocity = -50 / 0.4f * Mathf.Rad2Deg;
 		Play.Do("release FireButton", "wait 0.1");
 		Assert.InRange(Car.GetCurrentSpeed(), Car.MaxSpeed - 2, Car.MaxSpeed);
 		Assert.Equal("Speed: " + Car.GetCurrentSpeed() + " km/h", Text("VelocityLbl"));

@@ -1,6 +1,8 @@
 // Stand-in for Unity's 2D physics, plain: bodies keep and integrate their velocities, colliders
 // have world bounds, rays and lines hit the nearest collider on the layer mask, and triggers get
-// OnTriggerEnter2D then OnTriggerStay2D. No gravity, contacts or friction.
+// OnTriggerEnter2D then OnTriggerStay2D. One contact rule: a wheel on the ground rolls, sharing one
+// rim speed with its joint's body. No gravity, other contacts or friction: a car on flat ground
+// drives along it and never leaves it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -84,7 +86,7 @@ namespace UnityEngine
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
+		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), new Vector3(2, 2, 0) * WorldRadius); } }
 
 		internal override float? Intersect(Vector2 origin, Vector2 dir, float distance, out Vector2 normal)
@@ -151,9 +153,12 @@ namespace UnityEngine
 			return Raycast(start, end - start, (end - start).magnitude, layerMask);
 		}
 
-		/// <summary>One physics step: bodies move by their velocities, then triggers are told of overlaps.</summary>
+		/// <summary>One physics step: wheels on the ground roll, bodies move by their velocities, then triggers are told of overlaps.</summary>
 		internal static void Step(float dt)
 		{
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (WheelJoint2D joint in go.GetComponents<WheelJoint2D>()) if (joint.enabled) Roll(joint);
 			foreach (GameObject go in Engine.SceneObjects())
 				if (go.activeInHierarchy)
 					foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>()) body.Step(dt);
@@ -172,6 +177,20 @@ namespace UnityEngine
 					if (other && trigger) Tell(other.gameObject, message, trigger);
 				}
 			touching = now;
+		}
+
+		/// <summary>A wheel with a non-trigger collider just below it and the joint's body share one rim speed, by mass; a locked wheel brakes.</summary>
+		static void Roll(WheelJoint2D joint)
+		{
+			Rigidbody2D body = joint.GetComponent<Rigidbody2D>(), wheel = joint.connectedBody;
+			CircleCollider2D circle = wheel != null ? wheel.GetComponent<CircleCollider2D>() : null;
+			if (body == null || circle == null) return;
+			float r = circle.WorldRadius;
+			Vector2 centre = circle.transform.TransformPoint(circle.center);
+			if (!Colliders().Any(c => !c.isTrigger && c.gameObject != wheel.gameObject && c.Intersect(centre, -Vector2.up, r + 0.1f, out _) != null)) return;
+			float v = (body.mass * body.velocity.x - wheel.mass * wheel.angularVelocity * Mathf.Deg2Rad * r) / (body.mass + wheel.mass);
+			body.velocity = new Vector2(v, body.velocity.y);
+			if (!wheel.fixedAngle) wheel.angularVelocity = -v / r * Mathf.Rad2Deg;
 		}
 
 		static void Tell(GameObject go, string message, Collider2D other)
