@@ -38,10 +38,10 @@ public static class Commands
 		switch (p[0])
 		{
 			case "wait": Engine.Run(Number(p[1])); return "";
-			case "press": { GameObject go = Find(p[1]); events = () => { Press(go, true); Press(go, false); }; break; }
-			case "hold": { GameObject go = Find(p[1]); events = () => Press(go, true); break; }
-			case "release": { GameObject go = Find(p[1]); events = () => Press(go, false); break; }
-			case "drag": { GameObject go = Find(p[1]); float dx = Number(p[2]); events = () => Drag(go, dx); break; }
+			case "press": { GameObject go = Touched(p[1]); events = () => { Press(go, true); Press(go, false); }; break; }
+			case "hold": { GameObject go = Touched(p[1]); events = () => Press(go, true); break; }
+			case "release": { GameObject go = Touched(p[1]); events = () => Press(go, false); break; }
+			case "drag": { GameObject go = Touched(p[1]); float dx = Number(p[2]); events = () => Drag(go, dx); break; }
 			case "key": Input.PressKey(Key(p[1])); break;
 			case "keyhold": Input.SetKey(Key(p[1]), true); return "";
 			case "keyrelease": Input.SetKey(Key(p[1]), false); return "";
@@ -72,18 +72,32 @@ public static class Commands
 		return go;
 	}
 
-	/// <summary>NGUI's OnPress, sent to the touched object.</summary>
+	/// <summary>As NGUI's camera: the frontmost active object with a collider over NAME, so an active child with a
+	/// collider (a lock) covers its button.</summary>
+	static GameObject Touched(string name) { return Frontmost(Find(name)); }
+
+	static GameObject Frontmost(GameObject go)
+	{
+		foreach (Transform child in go.transform)
+		{
+			Collider2D collider = child.GetComponent<Collider2D>();
+			if (child.gameObject.activeInHierarchy && collider != null && collider.enabled) return Frontmost(child.gameObject);
+		}
+		return go;
+	}
+
+	/// <summary>NGUI's OnPress, sent to the touched object, which need not take it.</summary>
 	public static void Press(GameObject go, bool down)
 	{
 		UICamera.currentTouchID = 0;
-		go.SendMessage("OnPress", down);
+		go.SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>NGUI's drag on a scroll view's item: OnDrag, the view moves, and it recentres on release.</summary>
 	public static void Drag(GameObject go, float dx)
 	{
 		Press(go, true);
-		go.SendMessage("OnDrag", new Vector2(dx, 0));
+		go.SendMessage("OnDrag", new Vector2(dx, 0), SendMessageOptions.DontRequireReceiver);
 		UIScrollView view = null;
 		for (Transform t = go.transform; t != null && view == null; t = t.parent) view = t.GetComponent<UIScrollView>();
 		if (view != null)

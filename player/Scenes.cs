@@ -116,7 +116,7 @@ public static partial class Scenes
 	{
 		Label("LabelMsgLoading", "Loading...", null, false);
 		for (int i = 1; i <= 4; i++)
-			Sprite("Locked", "Lock", Add<BotonLevel>("ButtonLevel" + i).transform);
+			Sprite("Locked", "Lock", Add<BotonLevel>("ButtonLevel" + i).transform).gameObject.AddComponent<BoxCollider2D>();
 		Back(GameManager.Scenes.SelectWorld);
 	}
 
@@ -143,7 +143,9 @@ public static partial class Scenes
 			Sprite("Sprite", titles[i], t);
 			Label("LabelLevel", "", t);
 			Label("LabelPrice", "", t);
-			Sprite("Lock", "Lock", t).gameObject.SetActive(false);
+			GameObject locked = Sprite("Lock", "Lock", t).gameObject;
+			locked.AddComponent<BoxCollider2D>();
+			locked.SetActive(false);
 		}
 		Add<BotonPlayRace>("BotonPlayRace");
 		Label("LabelMsgLoading", "Loading...", null, false);

@@ -95,9 +95,21 @@ public class MenuTests
 		Assert.Equal(new[] { false, false, false, false }, LevelLocks(0));
 		Assert.Equal(new[] { true, true, true, true }, LevelLocks(2));
 		Assert.Equal(new[] { false, false, false, true }, LevelLocks(1));
+	}
+
+	[Fact]
+	public void TouchOnALockReachesTheLockNotItsButton()
+	{
+		Play.StartIn(3, Play.Saved("levelUnlocked", 2));
+		Assert.DoesNotContain("Save levelSelected", Play.Do("press ButtonLevel3", "wait 0.6"));
+		Assert.Equal(3, Application.loadedLevel);
 		Play.Do("press ButtonLevel2", "wait 0.6");
 		Assert.Equal(2, Manager.GetSelectedLevel());
 		Assert.Equal(5, Application.loadedLevel);
+
+		Play.StartIn(5, Play.Saved("currentMoney0", 1000, "motorLevel0", 5));
+		Play.Do("press ButtonMotor");
+		Assert.Equal("1000 $", Play.Get<UILabel>("CoinLabel").text);
 	}
 
 	[Fact]

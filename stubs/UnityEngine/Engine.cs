@@ -191,12 +191,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void Send(GameObject go, string message, object value, bool hasValue)
+		internal static void Send(GameObject go, string message, object value, bool hasValue, bool requireReceiver = true)
 		{
 			bool found = false;
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
 				found |= hasValue ? Call(mb, message, value) : Call(mb, message);
-			if (!found) Debug.LogError("SendMessage " + message + " has no receiver on " + go.name);
+			if (!found && requireReceiver) Debug.LogError("SendMessage " + message + " has no receiver on " + go.name);
 		}
 
 		static void Broadcast(string message)

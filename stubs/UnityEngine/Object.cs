@@ -9,6 +9,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum HideFlags { None = 0, HideInHierarchy = 1 }
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
 	{
@@ -146,7 +147,10 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			Engine.Send(this, methodName, value, true, options == SendMessageOptions.RequireReceiver);
+		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
