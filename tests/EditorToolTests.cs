@@ -94,14 +94,25 @@ public class EditorToolTests
 		pickups.numberPieces = 5;
 		pickups.distance = 1;
 		pickups.firstOil = true;
+		// A slope rising one in two from x 12, and one pickup over it.
+		PolygonCollider2D slope = new GameObject("Slope").AddComponent<PolygonCollider2D>();
+		slope.gameObject.layer = Scenes.GroundLayer;
+		slope.points = new[] { new Vector2(12, 0), new Vector2(16, 0), new Vector2(16, 2) };
+		CreatePickups onSlope = new GameObject("SlopePickups").AddComponent<CreatePickups>();
+		onSlope.transform.position = new Vector3(14, 3, 0);
+		onSlope.prefabs = pickups.prefabs;
+		onSlope.numberPieces = 1;
 		Engine.Frame();
-		pickups.regenerate = true;
+		pickups.regenerate = onSlope.regenerate = true;
 		Engine.Frame();
 
 		Transform[] made = pickups.transform.Cast<Transform>().ToArray();
 		Assert.Equal(new[] { "Gas(Clone)", "Coin(Clone)", "Coin(Clone)", "Coin(Clone)" }, made.Select(m => m.name));
 		Assert.Equal(new[] { 7f, 8f, 9f, 10f }, made.Select(m => m.position.x));
 		Assert.All(made, m => Assert.Equal(0.5f, m.position.y, 3));
+		Transform onSurface = onSlope.transform.Cast<Transform>().Single();
+		Assert.Equal(1.5f, onSurface.position.y, 3);
+		Assert.Equal(26.57f, onSurface.eulerAngles.z, 1);
 
 		pickups.eraseObjects = true;
 		Engine.Frame();

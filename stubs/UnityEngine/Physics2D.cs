@@ -1,8 +1,8 @@
 // Stand-in for Unity's 2D physics, plain: bodies keep and integrate their velocities, colliders
-// have world bounds, rays and lines hit the nearest collider on the layer mask, and triggers get
-// OnTriggerEnter2D then OnTriggerStay2D. One contact rule: a wheel on the ground rolls, sharing one
-// rim speed with its joint's body. No gravity, other contacts or friction: a car on flat ground
-// drives along it and never leaves it.
+// have world bounds, rays and lines hit the nearest collider on the layer mask (a polygon on its
+// edges), and triggers get OnTriggerEnter2D then OnTriggerStay2D. One contact rule: a wheel on the
+// ground rolls, sharing one rim speed with its joint's body. No gravity, other contacts or
+// friction: a car on flat ground drives along it and never leaves it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -80,6 +80,27 @@ namespace UnityEngine
 		public override Bounds bounds
 		{
 			get { return WorldBox(center + new Vector2(points.Min(p => p.x), points.Min(p => p.y)), center + new Vector2(points.Max(p => p.x), points.Max(p => p.y))); }
+		}
+
+		static float Cross(Vector2 a, Vector2 b) { return a.x * b.y - a.y * b.x; }
+
+		/// <summary>The nearest of its edges in world space, with that edge's normal facing the ray.</summary>
+		internal override float? Intersect(Vector2 origin, Vector2 dir, float distance, out Vector2 normal)
+		{
+			float? best = null;
+			normal = -dir;
+			for (int i = 0; i < points.Length; i++)
+			{
+				Vector2 a = transform.TransformPoint(center + points[i]), edge = (Vector2)transform.TransformPoint(center + points[(i + 1) % points.Length]) - a;
+				float den = Cross(dir, edge);
+				if (Math.Abs(den) < 1e-8f) continue;
+				float t = Cross(a - origin, edge) / den, u = Cross(a - origin, dir) / den;
+				if (t < 0 || t > distance || u < 0 || u > 1 || t >= (best ?? float.MaxValue)) continue;
+				best = t;
+				normal = new Vector2(edge.y, -edge.x).normalized;
+				if (Vector2.Dot(normal, dir) > 0) normal = -normal;
+			}
+			return best;
 		}
 	}
 
