@@ -160,7 +160,6 @@ public static partial class Scenes
 		GameManager manager = gm.AddComponent<GameManager>();
 		manager.carUpgradePrice = new[] { 100, 200, 400, 800 };
 		manager.numWorlds = 4;
-		manager.levelsPerWorld = 4;
 		manager.LevelData = new GameManager.levelData[4];
 		for (int i = 0; i < 4; i++)
 			manager.LevelData[i] = new GameManager.levelData { levelName = WorldNames[i], levelTexture = new Texture2D(1, 1) { name = "World" + (i + 1) } };

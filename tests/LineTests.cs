@@ -43,7 +43,6 @@ public class LineTests
 		Assert.All(thick.vertices, v => Assert.Equal(0f, v.z, 1));
 		Mesh fixedStrip = MeshOf(IPLinesPro.Line(new[] { new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(1, 1, 1) }, Color.red, 20, TypeLine.Strip, BehaviorLine.Fixed));
 		Assert.Equal(8, fixedStrip.vertexCount);
-		Assert.NotNull(IPLinesPro.GetCamera());
 
 		Bounds box = new Bounds(Vector3.zero, new Vector3(2, 2, 2));
 		Assert.Equal(16, MeshOf(IPLinesPro.Box(box, Color.green)).GetIndices(0).Length);

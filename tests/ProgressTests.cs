@@ -18,5 +18,10 @@ public class ProgressTests
 		Assert.False(gm.GetIsLevelComplete(2));
 		Assert.Equal(2, gm.GetLevel());
 		Assert.Equal(2, gm.GetSelectedLevel());
+		gm.SetSelectedLevel(1);
+		Assert.Equal(7, gm.GetNextScene());
+		Assert.Equal(1, gm.GetNextScene());
+		gm.ResetSaveData();
+		Assert.False(gm.GetIsLevelComplete(1));
 	}
 }

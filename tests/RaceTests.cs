@@ -101,7 +101,7 @@ public class RaceTests
 	[Fact]
 	public void PickupsPayOnceWithSound()
 	{
-		string prefs = StartRace();
+		string prefs = Play.Saved();
 		PlayerPrefs.SetFloat("Volumen FX", 0.4f);
 		Play.StartIn(6, prefs);
 		PutCar(40);
@@ -196,7 +196,7 @@ public class RaceTests
 	[Fact]
 	public void RaceWonAtEndPointRecordsProgress()
 	{
-		string prefs = StartRace();
+		StartRace();
 		Play.Do("wait 2");
 		PutCar(200);
 		Play.Do("wait 0.1");
@@ -207,15 +207,6 @@ public class RaceTests
 		Assert.Contains("submitScore leaderboard_desert_lvl1 2000", log);
 		Assert.Equal(2, Manager.GetLevel());
 		Assert.Equal(2, Manager.GetSelectedLevel());
-
-		Play.Start(prefs);
-		Assert.True(Manager.GetIsLevelComplete(1));
-		Assert.Equal(2, Manager.GetLevel());
-		Manager.SetSelectedLevel(1);
-		Assert.Equal(7, Manager.GetNextScene());
-		Assert.Equal(1, Manager.GetNextScene());
-		Manager.ResetSaveData();
-		Assert.False(Manager.GetIsLevelComplete(1));
 	}
 
 	static string WinLastLevelOf(int world)

@@ -17,9 +17,8 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
-	public int changes;
-	/// <summary>Asks for the sprite to be redrawn; counted.</summary>
-	public void MarkAsChanged() { changes++; }
+	/// <summary>Asks for the sprite to be redrawn; nothing is drawn here.</summary>
+	public void MarkAsChanged() { }
 }
 
 public class UITexture : UIWidget

@@ -237,7 +237,7 @@ namespace UnityEngine
 			r.stack.Push(routine);
 			routines.Add(r);
 			Step(r);
-			return new Coroutine { routine = routine, owner = mb };
+			return new Coroutine();
 		}
 
 		static void Step(Routine r)
@@ -381,17 +381,6 @@ namespace UnityEngine
 				{
 					object v = f.GetValue(target);
 					if (v is Object o && map.TryGetValue(o, out Object copy)) f.SetValue(target, copy);
-					else if (v is Object[] arr && arr.Any(e => e != null && map.ContainsKey(e)))
-					{
-						Array copied = (Array)arr.Clone();
-						for (int i = 0; i < arr.Length; i++) if (arr[i] != null && map.TryGetValue(arr[i], out Object e)) copied.SetValue(e, i);
-						f.SetValue(target, copied);
-					}
-					else if (v != null && IsSerializableClass(v.GetType()) && !(v is Delegate))
-					{
-						object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
-						f.SetValue(target, clone);
-					}
 				}
 		}
 	}

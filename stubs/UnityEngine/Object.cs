@@ -31,21 +31,14 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		/// <summary>Clones a GameObject's whole hierarchy (or a component's GameObject) into the scene.</summary>
-		public static Object Instantiate(Object original)
-		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject clone = Engine.CloneHierarchy(source);
-			if (original is Component c) return clone.GetComponent(c.GetType());
-			return clone;
-		}
+		/// <summary>Clones a GameObject's whole hierarchy into the scene.</summary>
+		public static Object Instantiate(Object original) { return Engine.CloneHierarchy((GameObject)original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object o = Instantiate(original);
-			Transform t = (o as GameObject)?.transform ?? ((Component)o).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return o;
+			GameObject clone = (GameObject)Instantiate(original);
+			clone.transform.position = position;
+			clone.transform.rotation = rotation;
+			return clone;
 		}
 		internal object CopyComponent() { return MemberwiseClone(); }
 
@@ -157,7 +150,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 
 	public class Component : Object
@@ -168,18 +160,15 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Animation animation { get { return gameObject.animation; } }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
-		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 	}
 
 	public class Behaviour : Component
@@ -197,7 +186,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; }
+	public class Coroutine { }
 
 	public class MonoBehaviour : Behaviour
 	{

@@ -34,7 +34,6 @@ namespace UnityEngine
 	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 center;
 		public abstract Bounds bounds { get; }
 
 		protected Bounds WorldBox(Vector2 min, Vector2 max)
@@ -71,7 +70,7 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		public override Bounds bounds { get { return WorldBox(center - size / 2, center + size / 2); } }
+		public override Bounds bounds { get { return WorldBox(-size / 2, size / 2); } }
 	}
 
 	public class PolygonCollider2D : Collider2D
@@ -79,7 +78,7 @@ namespace UnityEngine
 		public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 		public override Bounds bounds
 		{
-			get { return WorldBox(center + new Vector2(points.Min(p => p.x), points.Min(p => p.y)), center + new Vector2(points.Max(p => p.x), points.Max(p => p.y))); }
+			get { return WorldBox(new Vector2(points.Min(p => p.x), points.Min(p => p.y)), new Vector2(points.Max(p => p.x), points.Max(p => p.y))); }
 		}
 
 		static float Cross(Vector2 a, Vector2 b) { return a.x * b.y - a.y * b.x; }
@@ -91,7 +90,7 @@ namespace UnityEngine
 			normal = -dir;
 			for (int i = 0; i < points.Length; i++)
 			{
-				Vector2 a = transform.TransformPoint(center + points[i]), edge = (Vector2)transform.TransformPoint(center + points[(i + 1) % points.Length]) - a;
+				Vector2 a = transform.TransformPoint(points[i]), edge = (Vector2)transform.TransformPoint(points[(i + 1) % points.Length]) - a;
 				float den = Cross(dir, edge);
 				if (Math.Abs(den) < 1e-8f) continue;
 				float t = Cross(a - origin, edge) / den, u = Cross(a - origin, dir) / den;
@@ -108,22 +107,7 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), new Vector3(2, 2, 0) * WorldRadius); } }
-
-		internal override float? Intersect(Vector2 origin, Vector2 dir, float distance, out Vector2 normal)
-		{
-			Vector2 c = transform.TransformPoint(center);
-			float r = WorldRadius;
-			Vector2 oc = origin - c;
-			normal = -dir;
-			if (oc.magnitude <= r) return 0;
-			float b = Vector2.Dot(oc, dir), q = Vector2.Dot(oc, oc) - r * r, disc = b * b - q;
-			if (disc < 0) return null;
-			float t = -b - (float)Math.Sqrt(disc);
-			if (t < 0 || t > distance) return null;
-			normal = (origin + dir * t - c).normalized;
-			return t;
-		}
+		public override Bounds bounds { get { return new Bounds(transform.position, new Vector3(2, 2, 0) * WorldRadius); } }
 	}
 
 	public struct JointSuspension2D { public float dampingRatio, frequency, angle; }
@@ -140,8 +124,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Vector2 point, normal;
-		public float distance, fraction;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics2D
@@ -164,7 +146,7 @@ namespace UnityEngine
 				float? t = c.Intersect(origin, dir, distance, out Vector2 normal);
 				if (t == null || t.Value >= bestT) continue;
 				bestT = t.Value;
-				best = new RaycastHit2D { collider = c, point = origin + dir * t.Value, normal = normal, distance = t.Value, fraction = distance > 0 ? t.Value / distance : 0 };
+				best = new RaycastHit2D { collider = c, point = origin + dir * t.Value, normal = normal };
 			}
 			return best;
 		}
@@ -207,7 +189,7 @@ namespace UnityEngine
 			CircleCollider2D circle = wheel != null ? wheel.GetComponent<CircleCollider2D>() : null;
 			if (body == null || circle == null) return;
 			float r = circle.WorldRadius;
-			Vector2 centre = circle.transform.TransformPoint(circle.center);
+			Vector2 centre = circle.transform.position;
 			if (!Colliders().Any(c => !c.isTrigger && c.gameObject != wheel.gameObject && c.Intersect(centre, -Vector2.up, r + 0.1f, out _) != null)) return;
 			float v = (body.mass * body.velocity.x - wheel.mass * wheel.angularVelocity * Mathf.Deg2Rad * r) / (body.mass + wheel.mass);
 			body.velocity = new Vector2(v, body.velocity.y);

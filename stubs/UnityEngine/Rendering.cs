@@ -82,9 +82,8 @@ namespace UnityEngine
 
 	public class Texture2D : Object
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public Texture2D(int width, int height) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}
@@ -256,15 +255,14 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public bool isPlaying { get; private set; }
-		public float time { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Rewind() { time = 0; }
+		public void Rewind() { }
 	}
 
 	public class ParticleEmitter : Component { public float maxEmission; }
 	public class ParticleAnimator : Component
 	{
 		public Vector3 force;
-		public new ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 }

@@ -137,7 +137,6 @@ namespace UnityEngine
 				string shader = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.StartsWith("shader:")).Select(l => l.Substring(7).Trim()).FirstOrDefault();
 				return new Material(Shader.Find(shader ?? "Diffuse")) { name = path };
 			}
-			if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = path };
 			return null;
 		}
 	}
