@@ -36,7 +36,7 @@ public class GameManager : Singletone<GameManager>
 	[Comment("Datos de los mundos", "Datos de los mundos usados internamente para construir el menu de seleccion de nivel", "Color.blue", 15)]
 	public int Comentario2;
 	
-	public int numWorlds = 5;//global number of worlds		
+	public int numWorlds = 4;//global number of worlds		
 	public int levelsPerWorld = 4;//levels per world
 	
 	[System.Serializable]
