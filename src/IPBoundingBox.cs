@@ -57,7 +57,7 @@ public class IPBoundingBox : MonoBehaviour
 		int i = 0; // Contador del GameObject al que pertenece
 		// False when no renderer exists in the hierarchy; then no box is drawn and bounds keeps
 		// its previous value.
-		if(DrawBoundWithChildren(transform, ref encapsulate, i))
+		if(DrawBoundWithChildren(transform, ref encapsulate, ref i))
 		{
 			// Needs a camera tagged MainCamera; the combined box is only redrawn while it
 			// intersects that view.
@@ -284,10 +284,11 @@ public class IPBoundingBox : MonoBehaviour
 		return boundVolume;
 	}
 	
-	private bool DrawBoundWithChildren(Transform transform, ref bool encapsulate, int i)
+	private bool DrawBoundWithChildren(Transform transform, ref bool encapsulate, ref int i)
 	{
 		// Play-mode counterpart: same bounds growth, but each visible renderer gets an IPLinesPro
-		// box at index i instead of a gizmo.
+		// box at its own index i, counted through the whole hierarchy from 1, instead of a gizmo.
+		// Index 0 is the combined box.
 		bool boundVolume = false;
 		
 		if(transform.gameObject.renderer != null)
@@ -310,14 +311,20 @@ public class IPBoundingBox : MonoBehaviour
 			
 			if(boundsInChildren)
 			{
+				i++;
 				Plane[] planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
 				// Renderers outside the view skip their box update and keep the last drawn line.
 				if(GeometryUtility.TestPlanesAABB(planes, bound))
 				{
-					// Count <= i means no line object exists yet for this index.
+					// Count <= i means no line object exists yet for this index. Missing slots before
+					// it (the combined box's on the first frame, a renderer out of view) get this box
+					// too until their owners redraw them, so each index keeps its own renderer.
 					if(BoxObjects.Count <= i)
 					{
-						BoxObjects.Add(IPLinesPro.Box(bound, boundColorPlayMode, width, TypeLine.Strip, BehaviorLine.Interactive,null));
+						while(BoxObjects.Count <= i)
+						{
+							BoxObjects.Add(IPLinesPro.Box(bound, boundColorPlayMode, width, TypeLine.Strip, BehaviorLine.Interactive,null));
+						}
 					}
 					else
 					{
@@ -327,11 +334,9 @@ public class IPBoundingBox : MonoBehaviour
 			}
 		}
 		
-		i = 1;
-		
 		foreach (Transform children in transform)
         {
-			if(DrawBoundWithChildren(children, ref encapsulate,i++))
+			if(DrawBoundWithChildren(children, ref encapsulate, ref i))
 			{
 				boundVolume = true;
 			}

@@ -152,16 +152,22 @@ public class LineTests
 		part.AddComponent<SpriteRenderer>();
 		part.transform.parent = model.transform;
 		part.transform.localPosition = new Vector3(2, 0, 0);
+		GameObject wheel = new GameObject("Wheel");
+		wheel.AddComponent<SpriteRenderer>();
+		wheel.transform.parent = part.transform;
+		wheel.transform.localPosition = new Vector3(0, 0.3f, 0);
 		IPBoundingBox boxes = model.AddComponent<IPBoundingBox>();
 		boxes.showData = true;
 		Engine.Frame();
 
 		GameObject[] lines = Engine.SceneObjects().Where(g => g.name == "BoundingBox Mesh").ToArray();
-		Assert.Equal(2, lines.Length);
+		Assert.Equal(4, lines.Length);
 		Bounds first = MeshOf(lines[0]).bounds;
 		Assert.Equal(new Vector3(0.75f, 0, 0), first.center);
 		Assert.Equal(new Vector3(1.75f, 1, 1), first.extents);
-		Assert.Equal(new Vector3(2f, 0, 0), MeshOf(lines[1]).bounds.center);
+		Assert.Equal(new Vector3(1, 1, 1), MeshOf(lines[1]).bounds.extents);
+		Assert.Equal(new Vector3(2f, 0, 0), MeshOf(lines[2]).bounds.center);
+		Assert.Equal(new Vector3(2f, 0.3f, 0), MeshOf(lines[3]).bounds.center);
 		Assert.Contains(GUI.drawn, l => l.StartsWith("Center: (0.8, 0.0, 0.0), Extents: (1.8, 1.0, 1.0)"));
 
 		model.transform.position = new Vector3(1, 0, 0);
@@ -175,14 +181,14 @@ public class LineTests
 		Assert.All(lines, l => Assert.False(l.renderer.enabled));
 
 		Engine.DrawGizmos(model);
-		Assert.Equal(6, Gizmos.drawn.Count(g => g.StartsWith("WireCube")));
+		Assert.Equal(8, Gizmos.drawn.Count(g => g.StartsWith("WireCube")));
 		Assert.Contains("WireCube (500.8, 0.0, 0.0) (3.5, 2.0, 2.0) " + Color.red, Gizmos.drawn);
 		boxes.DrawShape = IPBoundingBox.Mode.Sphere;
 		Engine.DrawGizmos(null);
 		Assert.All(Gizmos.drawn, g => Assert.StartsWith("WireSphere", g));
 		boxes.DrawShape = IPBoundingBox.Mode.Both;
 		Engine.DrawGizmos(null);
-		Assert.Equal(3, Gizmos.drawn.Count(g => g.StartsWith("WireCube")));
-		Assert.Equal(3, Gizmos.drawn.Count(g => g.StartsWith("WireSphere")));
+		Assert.Equal(4, Gizmos.drawn.Count(g => g.StartsWith("WireCube")));
+		Assert.Equal(4, Gizmos.drawn.Count(g => g.StartsWith("WireSphere")));
 	}
 }
