@@ -201,8 +201,8 @@ public class Move2Dv2: MonoBehaviour{
 		// to its wheel by connectedBody; this assumes exactly two WheelJoint2D children.
 		suspensionFront.joint = suspensions[0].connectedBody == Wheels[0].rigidbody2D ? suspensions[0] : suspensions[1];
 		suspensionBack.joint = suspensions[1].connectedBody == Wheels[1].rigidbody2D ? suspensions[1] : suspensions[0];
-		// Apply the base suspension first; SetupUserCarUpgrades then overwrites it with the
-		// upgraded damping.
+		// Apply the suspension first; SetupUserCarUpgrades then overwrites it with the user's
+		// upgraded damping, which the runtime adjustment in Update keeps.
 		UpgradeSuspension();//And implement the suspensions
 
 		//Set upgrades made by user
@@ -572,12 +572,12 @@ public class Move2Dv2: MonoBehaviour{
 		JointSuspension2D sp;
 		//Front
 		sp = new JointSuspension2D();
-		sp.dampingRatio = suspensionFront.dampingRatio;
+		sp.dampingRatio = suspensionFront.dampingRatio + (CarUpgrades.suspensionLevel * CarUpgrades.suspensionAmount);
 		sp.frequency = suspensionFront.frecuency;
 		sp.angle = suspensionFront.angle;
 		suspensionFront.joint.suspension = sp;
 		//Rear
-		sp.dampingRatio = suspensionBack.dampingRatio;
+		sp.dampingRatio = suspensionBack.dampingRatio + (CarUpgrades.suspensionLevel * CarUpgrades.suspensionAmount);
 		sp.frequency = suspensionBack.frecuency;
 		sp.angle = suspensionBack.angle;
 		suspensionBack.joint.suspension = sp;

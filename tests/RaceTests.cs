@@ -43,10 +43,11 @@ public class RaceTests
 	[Fact]
 	public void AirTiltTopSpeedGasAndSpeedLabel()
 	{
-		StartRace();
+		StartRace("suspensionLevel0", 3);
 		PutCar(0, 5);
 		Play.Do("hold FireButton", "wait 0.5");
 		Assert.NotEqual(0f, Body.transform.eulerAngles.z);
+		Assert.Equal(1.3f, Body.GetComponents<WheelJoint2D>()[0].suspension.dampingRatio, 3);
 
 		PutCar(0);
 		Body.transform.rotation = Quaternion.identity;
