@@ -34,11 +34,11 @@ public class PickupDetector : MonoBehaviour { //Basic pickup logic
 	}
 
 	void OnTriggerEnter2D (Collider2D other){ //When some collider intercep our pickup trigger a
-		if(other.transform.root.tag != "Car"){
+		if((other.transform.root.tag != "Car") || collisiondetected){
 			return;
 		}
-		// Marks the pickup as taken so OnTriggerStay2D cannot give it a second time before it is
-		// destroyed.
+		// Marks the pickup as taken so the car's other colliders, entering or staying, cannot give
+		// it a second time before it is destroyed.
 		collisiondetected = true;
 
 		switch(PickupType){

@@ -105,7 +105,8 @@ public class RaceTests
 		string prefs = Play.Saved();
 		PlayerPrefs.SetFloat("Volumen FX", 0.4f);
 		Play.StartIn(6, prefs);
-		PutCar(40);
+		// The body and the front wheel both touch the coin in the same step.
+		PutCar(39.5f, 1.5f);
 		Play.Do("wait 0.1", "wait 0.5");
 		Assert.Equal(5, Car.money);
 		Assert.Null(GameObject.Find("Coin1"));
