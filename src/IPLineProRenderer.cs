@@ -540,8 +540,10 @@ public class IPLineProRenderer : MonoBehaviour {
 		mesh.RecalculateBounds();
 		
 		// At play time the instance mesh and material setters are used; in edit mode the shared
-		// ones are used.
+		// ones are used. At play time the previous redraw's mesh is released, since Update makes a
+		// new one every frame.
 		if (IsEditorPlaying) {
+			Destroy(meshFilter.sharedMesh);
 			meshFilter.mesh = mesh;
 			LineObj.renderer.material = material;
 		}
@@ -692,6 +694,7 @@ public class IPLineProRenderer : MonoBehaviour {
 		mesh.RecalculateBounds();
 		
 		if (IsEditorPlaying) {
+			Destroy(meshFilter.sharedMesh);
 			meshFilter.mesh = mesh;
 			LineObj.renderer.material = material;
 		}

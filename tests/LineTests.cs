@@ -127,13 +127,18 @@ public class LineTests
 		Assert.Equal(Color.red, mesh.colors[0]);
 		Assert.Equal(Color.blue, mesh.colors[7]);
 		Assert.Equal(0.5f, Vector3.Distance(mesh.vertices[0], mesh.vertices[1]), 3);
+		Engine.Frame();
+		Assert.True(mesh == null);
 
 		renderer.SetVertexCount(3);
 		Assert.Contains("needs an even number of points", Play.Log(() => Engine.Frame()));
 		Assert.Equal(8, MeshOf(LineOf(renderer).gameObject).vertexCount);
 		renderer.isStripLine = true;
 		renderer.UpdateLine();
-		Assert.Equal(8, MeshOf(LineOf(renderer).gameObject).vertexCount);
+		mesh = MeshOf(LineOf(renderer).gameObject);
+		Assert.Equal(8, mesh.vertexCount);
+		Engine.Frame();
+		Assert.True(mesh == null);
 
 		renderer.SetRendererEnabled(false);
 		Assert.False(LineOf(renderer).GetComponent<Renderer>().enabled);
