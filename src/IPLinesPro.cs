@@ -1361,16 +1361,14 @@ public static class IPLinesPro {
 				Debug.LogWarning("IPLinesPro-DrawCircle. This circle cannot be created using many segments. More than 65535 vertices are needed.");
 				return null;
 			}
-			Vector3[] _points = new Vector3[points.Length * 2];
+			Vector3[] _points = new Vector3[(points.Length - 1) * 2];
 			int _idx = 0;
 			// Consecutive points are split into separate pairs for the line path, so each shared
-			// point is written twice, with four entries per step of two.
-			for( int i=0; i < (points.Length - 2);i+=2) {
+			// point is written twice, one pair per segment.
+			for( int i=0; i < (points.Length - 1);i++) {
 				_points[_idx] = points[i];
 				_points[_idx + 1] = points[i + 1];
-				_points[_idx + 2] = points[i + 1];
-				_points[_idx + 3] = points[i + 2];
-				_idx += 4;
+				_idx += 2;
 			}
 			boundingLines = DrawLine(_points, color, thickness, _meshLine);
 		}

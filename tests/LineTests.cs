@@ -53,6 +53,9 @@ public class LineTests
 		Mesh circle = MeshOf(IPLinesPro.Circle(8, new Vector2(1, 1), Color.blue));
 		Assert.Equal(9, circle.vertexCount);
 		Assert.All(circle.vertices, v => Assert.Equal(1f, v.magnitude, 3));
+		Mesh triangle = MeshOf(IPLinesPro.Circle(3, new Vector2(1, 1), Color.blue, 1, TypeLine.Line));
+		Assert.Equal(6, triangle.vertexCount);
+		Assert.All(triangle.vertices, v => Assert.Equal(1f, v.magnitude, 3));
 		Vector3[] ellipse = IPLinesPro.GetCirclePoints(4, new Vector2(2, 1));
 		Assert.True(ellipse[0] == new Vector3(0, 0, 1) && ellipse[1] == new Vector3(2, 0, 0) && ellipse[4] == ellipse[0]);
 	}
