@@ -272,7 +272,9 @@ public class GameManager : Singletone<GameManager>
 		SubmitScoreGooglePlayAndroid(time*1000);
 		
 		//levelUnlocked desbloquea el nivel en el mundo que estamos
-		levelUnlocked = levelSelected+1;
+		// It counts the levels open in the progress world only, and replaying an earlier level
+		// never lowers it.
+		if (worldSelected == GetWorld()) levelUnlocked = Mathf.Max(levelUnlocked, levelSelected+1);
 		// Finishing level 4 of 4 gives 5, which clamps back to 4.
 		levelUnlocked = Mathf.Clamp(levelUnlocked, 1, levelsPerWorld);
 		

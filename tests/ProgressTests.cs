@@ -24,4 +24,19 @@ public class ProgressTests
 		gm.ResetSaveData();
 		Assert.False(gm.GetIsLevelComplete(1));
 	}
+
+	[Fact]
+	public void ReplayingAnEarlierLevelKeepsProgress()
+	{
+		Play.Start(Play.Saved("worldUnlocked", 2, "levelUnlocked", 3));
+		GameManager gm = Singletone<GameManager>.instance;
+		gm.SetSelectedWorld(1);
+		gm.SetSelectedLevel(1);
+		gm.LevelComplete(10, 50);
+		Assert.Equal(3, gm.GetLevel());
+		gm.SetSelectedWorld(0);
+		gm.SetSelectedLevel(4);
+		gm.LevelComplete(10, 50);
+		Assert.Equal(3, gm.GetLevel());
+	}
 }
