@@ -68,6 +68,10 @@ public class MenuTests
 		Assert.True(units[2].transform.FindChild("LockedSprite").GetComponent<UISprite>().enabled);
 		Assert.Equal(Color.black, units[2].transform.FindChild("carSprite").GetComponent<UISprite>().color);
 		Assert.False(Play.Get<UISprite>("ArrowLeft").enabled);
+		units[0].gameObject.SendMessage("OnPress", false);
+		units[1].gameObject.SendMessage("OnPress", false);
+		Assert.False(units[0].IsSelected());
+		Assert.True(units[1].IsSelected());
 
 		Play.Do("press ArrowRight", "press ArrowRight", "press ArrowRight");
 		Assert.Equal(3, Manager.GetSelectedWorld());
