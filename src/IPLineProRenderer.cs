@@ -95,8 +95,8 @@ public class IPLineProRenderer : MonoBehaviour {
 			material = (Material) Resources.Load("LineMaterial", typeof(Material)) as Material;
 		}
 
-		// Quads are turned toward this camera; with no main camera, Update and UpdateLine return
-		// before drawing.
+		// Quads are turned toward this camera; with no main camera, Awake, Update and UpdateLine
+		// return before drawing.
 		MyCamera = Camera.main;
 	
 		if (Application.isPlaying) {
@@ -118,6 +118,12 @@ public class IPLineProRenderer : MonoBehaviour {
 			}
 			// isStripLineAnt is set here but is not read anywhere in this class.
 			isStripLineAnt = isStripLine;
+		}
+
+		// As in Update, nothing is drawn without a camera, nor as separate lines from an odd
+		// number of points.
+		if (MyCamera == null || ((Positions.Length % 2) != 0 && !isStripLine)) {
+			return;
 		}
 
 		if (myLine == null) {

@@ -145,6 +145,16 @@ public class LineTests
 
 		renderer.SetRendererEnabled(false);
 		Assert.False(LineOf(renderer).GetComponent<Renderer>().enabled);
+
+		// Awake on an object activated later, with an odd count of points; then with no camera.
+		GameObject later = new GameObject("Later");
+		later.SetActive(false);
+		IPLineProRenderer odd = later.AddComponent<IPLineProRenderer>();
+		odd.SetVertexCount(3);
+		later.SetActive(true);
+		Assert.Null(LineOf(odd));
+		Camera.main.gameObject.SetActive(false);
+		Assert.Null(LineOf(new GameObject("NoCamera").AddComponent<IPLineProRenderer>()));
 	}
 
 	[Fact]
