@@ -118,6 +118,11 @@ public static class IPLinesPro {
 	/// The camera.
 	/// </returns>
 	public static Camera GetCamera() {
+		// Initialising first takes the main camera, so a Fixed draw that clears the camera around
+		// itself restores that camera afterwards, not null.
+		if( !isInicialized ) {
+			Inicialize();
+		}
 		return IPLinesPro.MyCamera;
 	}
 	

@@ -78,6 +78,8 @@ public class LineTests
 	public void WireFramePointFrameAndLineControls()
 	{
 		PlayWithCamera();
+		// No camera set, as in a game that leaves it to the library, and the first draw is Fixed.
+		IPLinesPro.SetCamera(null);
 		GameObject model = new GameObject("Model");
 		model.transform.position = new Vector3(3, 0, 0);
 		Mesh quad = new Mesh { vertices = new[] { Vector3.zero, Vector3.right, Vector3.up, new Vector3(1, 1, 0) } };
@@ -89,6 +91,8 @@ public class LineTests
 		Assert.Equal(12, MeshOf(wire).GetIndices(0).Length);
 		Assert.Same(model.transform, wire.transform.parent);
 		Assert.Equal(model.transform.position, wire.transform.position);
+		Mesh facing = MeshOf(IPLinesPro.Line(new[] { new Vector3(0, 0, 1), new Vector3(1, 0, 1) }, Color.white, 20, TypeLine.Line));
+		Assert.All(facing.vertices, v => Assert.Equal(1f, v.z, 3));
 
 		GameObject cloud = IPLinesPro.PointFrame(model.transform, 1, Color.white);
 		Assert.Equal(MeshTopology.Points, MeshOf(cloud).GetTopology(0));
