@@ -545,6 +545,14 @@ public class GameManager : Singletone<GameManager>
 			CarUpgrades[index].suspensionLevel = 1;
 			CarUpgrades[index].wheelsLevel = 1;
 			CarUpgrades[index].fourLevel = 1;
+			// SaveData writes only the selected world, so every world's keys are reset here.
+			PlayerPrefs.SetInt("currentMoney" + index, 0);
+			PlayerPrefs.SetFloat("currentTime" + index, 0);
+			PlayerPrefs.SetInt("motorLevel" + index, 1);
+			PlayerPrefs.SetInt("accelLevel" + index, 1);
+			PlayerPrefs.SetInt("suspensionLevel" + index, 1);
+			PlayerPrefs.SetInt("wheelsLevel" + index, 1);
+			PlayerPrefs.SetInt("fourLevel" + index, 1);
 		}
 		//Modo de Juego en curso
 		gameModeChoosed = modeChoosed.Championship;

@@ -21,8 +21,13 @@ public class ProgressTests
 		gm.SetSelectedLevel(1);
 		Assert.Equal(7, gm.GetNextScene());
 		Assert.Equal(1, gm.GetNextScene());
+		PlayerPrefs.SetInt("currentMoney2", 50);
+		PlayerPrefs.SetInt("motorLevel2", 3);
 		gm.ResetSaveData();
 		Assert.False(gm.GetIsLevelComplete(1));
+		Play.Start(prefs);
+		Assert.Equal(0, Singletone<GameManager>.instance.currentMoney[2]);
+		Assert.Equal(1, Singletone<GameManager>.instance.CarUpgrades[2].motorLevel);
 	}
 
 	[Fact]
