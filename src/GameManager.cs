@@ -233,14 +233,15 @@ public class GameManager : Singletone<GameManager>
 		// This moves the selection forward as a side effect. A return of 1 means no playable next
 		// scene.
 		levelSelected++;
-		if(levelSelected>levelUnlocked) return 1;
 		if(levelSelected>levelsPerWorld)
 		{
 			levelSelected = 1;
 			worldSelected++;
 			//control para que no nos salga del mapa
-			if (worldSelected>worldUnlocked) return 1;//devolver al mismo menu de seleccion de nivel!
+			if (worldSelected>GetWorld()) return 1;//devolver al mismo menu de seleccion de nivel!
 		}
+		// Only the progress world has locked levels; earlier worlds are open.
+		if(worldSelected==GetWorld() && levelSelected>levelUnlocked) return 1;
 		return (worldSelected*levelsPerWorld+levelSelected+baseLevel);
 	}
 	

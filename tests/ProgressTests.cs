@@ -31,10 +31,22 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void ReplayingAnEarlierLevelKeepsProgress()
+	public void ReplayAndNextSceneFollowTheProgressWorld()
 	{
 		Play.Start(Play.Saved("worldUnlocked", 2, "levelUnlocked", 3));
 		GameManager gm = Singletone<GameManager>.instance;
+		gm.SetSelectedLevel(4);
+		Assert.Equal(10, gm.GetNextScene());
+		Assert.Equal(1, gm.GetSelectedWorld());
+		gm.SetSelectedWorld(0);
+		gm.SetSelectedLevel(3);
+		Assert.Equal(9, gm.GetNextScene());
+		gm.SetSelectedWorld(1);
+		gm.SetSelectedLevel(3);
+		Assert.Equal(1, gm.GetNextScene());
+		gm.SetSelectedLevel(4);
+		Assert.Equal(1, gm.GetNextScene());
+
 		gm.SetSelectedWorld(1);
 		gm.SetSelectedLevel(1);
 		gm.LevelComplete(10, 50);
