@@ -266,7 +266,8 @@ public class GameManager : Singletone<GameManager>
 		
 		
 		raceSuccessChampionship[worldSelected*levelsPerWorld+levelSelected] = Mathf.Max(raceSuccessChampionship[worldSelected*levelsPerWorld+levelSelected], puntuation);
-       	raceSuccessChampionshipTime[worldSelected*levelsPerWorld+levelSelected] = Mathf.Max(raceSuccessChampionshipTime[worldSelected*levelsPerWorld+levelSelected], time);
+		// The best time is the lowest; 0 means the level was never finished.
+       	raceSuccessChampionshipTime[worldSelected*levelsPerWorld+levelSelected] = raceSuccessChampionshipTime[worldSelected*levelsPerWorld+levelSelected] == 0 ? time : Mathf.Min(raceSuccessChampionshipTime[worldSelected*levelsPerWorld+levelSelected], time);
 		
 		// This runs before levelSelected advances so the leaderboard matches the level actually
 		// played. Multiplying by 1000 sends whole seconds as milliseconds, so 83 s becomes 83000.

@@ -51,6 +51,11 @@ public class ProgressTests
 		gm.SetSelectedLevel(1);
 		gm.LevelComplete(10, 50);
 		Assert.Equal(3, gm.GetLevel());
+		gm.SetSelectedLevel(1);
+		gm.LevelComplete(10, 40);
+		gm.SetSelectedLevel(1);
+		gm.LevelComplete(10, 60);
+		Assert.Equal(40, gm.raceSuccessChampionshipTime[5]);
 		gm.SetSelectedWorld(0);
 		gm.SetSelectedLevel(4);
 		gm.LevelComplete(10, 50);
