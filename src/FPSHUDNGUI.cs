@@ -36,7 +36,7 @@ public class FPSHUDNGUI : MonoBehaviour
 			this.sFPS = fps.ToString("f" + Mathf.Clamp(this.nbDecimal, 0, 10));
 
 			if (updateColor)
-				this.color = fps >= 30 ? Color.green : ((fps > 10) ? Color.red : Color.yellow);
+				this.color = fps >= 30 ? Color.green : ((fps > 10) ? Color.yellow : Color.red);
 
 			this.accum = 0.0f;
 			this.frames = 0;
