@@ -361,8 +361,8 @@ public class Move2Dv2: MonoBehaviour{
 						//Acceleration unlock the wheels, improving speed
 						LockTheWheels(false);
 						//Add torque to wheels depends of ussed selected with last update and UPGRADES
-						Wheels[0].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[1]) * 10) * CarUpgrades.fourLevel * CarUpgrades.fourAmount); //Front
-						Wheels[1].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[0]) * 10)); //Rear
+						Wheels[0].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[0]) * 10) * CarUpgrades.fourLevel * CarUpgrades.fourAmount); //Front
+						Wheels[1].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[1]) * 10)); //Rear
 					}else if(CurrentSpeedInKmph < 0){
 						if(showDebug) Debug.Log("Reverse Brake");
 						//Lock the wheels, making slow
@@ -376,8 +376,8 @@ public class Move2Dv2: MonoBehaviour{
 						//Acceleration unlock the wheels, improving speed
 						LockTheWheels(false);
 						//Add torque to wheels depends of ussed selected with last update
-						Wheels[0].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[1]) * 10) * CarUpgrades.fourLevel * CarUpgrades.fourAmount); //Front
-						Wheels[1].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[0]) * 10)); //Rear
+						Wheels[0].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[0]) * 10) * CarUpgrades.fourLevel * CarUpgrades.fourAmount); //Front
+						Wheels[1].rigidbody2D.AddTorque(-0.2f * ((speed/WheelRadius[1]) * 10)); //Rear
 					}else if(CurrentSpeedInKmph > 0){
 						if(showDebug) Debug.Log("Normal Brake");
 						//Lock the wheels, making slow
