@@ -101,7 +101,8 @@ public class BotonDireccionWorld : MonoBehaviour
 	
 	IEnumerator ChangeWorld(int i)
 	{
-		draggablePanel.MoveRelative(new Vector3(width,0,0));	
+		// Content moves opposite to the view, one cell per world: i worlds ahead is -i cells.
+		draggablePanel.MoveRelative(new Vector3(-width*i,0,0));	
 		center.Recenter();
 		actualObject = center.centeredObject;
 		yield return null;
