@@ -67,9 +67,9 @@ public class PlaceTerrainObjects : MonoBehaviour
 	void GenerateObjects()
 	{
 
-		// One iteration per whole unit of x up to endPoint, stepped by distance. An endPoint 25.7
-		// units right gives 25 slots, which cover 50 units when distance is 2.
-		end = Mathf.FloorToInt(endPoint.position.x - transform.position.x);
+		// One iteration per step of distance up to endPoint. An endPoint 25.7 units right gives 25
+		// slots with distance 1, and 12 with distance 2.
+		end = Mathf.FloorToInt((endPoint.position.x - transform.position.x) / distance);
 		start = transform.position;
 		for (int i = 0; i < end; i++) 
 		{
