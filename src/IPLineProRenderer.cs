@@ -494,10 +494,9 @@ public class IPLineProRenderer : MonoBehaviour {
 		
 		
 		curPoint = 1;
-		// The U coordinate steps by 1/(n-2) per quad; with 6 points the steps are 0.25 and 0.5,
-		// and the last quad is clamped to 1. Four points divide by 2 and two points divide by
-		// zero, which only the final clamp covers.
-		float curDist = (1.0f / (float)(points.Length - 2));
+		// The U coordinate steps by one over the segment count (n/2) per quad; with 6 points the
+		// steps are a third and two thirds, and the last quad is clamped to 1.
+		float curDist = (1.0f / (float)(points.Length / 2));
 		for (int i = 0; i < uvs.Length; i += 4) {
 
 			float curV = curPoint * curDist;

@@ -948,12 +948,6 @@ public static class IPLinesPro {
 			Inicialize();
 		}
 		
-		//Create Container for the line:
-		_meshLine = CreateLineGameObject(_meshLine, "Line");
-		
-		//Get MeshFilter:
-		MeshFilter mf = _meshLine.GetComponent<MeshFilter>();
-		
 		// Half the thickness in hundredths of a unit, because each quad side is pushed out by this
 		// amount. Thickness 4 gives 0.02 per side, so the quad is 0.04 wide.
 		float lineWidthFactor = thickness * 0.01f * 0.5f;
@@ -971,6 +965,12 @@ public static class IPLinesPro {
 			Debug.Log("Original verts Count: " + points.Length + " - Required verts for the line" + (points.Length * 2));
 			return null;
 		}
+		
+		//Create Container for the line, only once the points are accepted:
+		_meshLine = CreateLineGameObject(_meshLine, "Line");
+		
+		//Get MeshFilter:
+		MeshFilter mf = _meshLine.GetComponent<MeshFilter>();
 		
 		//vertex Array:
 		Vector3[] vertices = new Vector3[points.Length * 2];
@@ -1037,9 +1037,8 @@ public static class IPLinesPro {
 		//Create an fullfill the uv array:
 		idx = 1;
 		// U runs from 0 to 1 along the whole line, one step per segment. With 4 points (2
-		// segments) the size is 0.5. A list of exactly 2 points divides by zero here, but the last
-		// quad is forced to 1 below.
-		float size = 1.0f / (points.Length - 2.0f);
+		// segments) the size is 0.5, and with 6 points (3 segments) a third.
+		float size = 1.0f / (points.Length * 0.5f);
 		for (int i=0; i<uvs.Length;i+=4) {
 			float uvIdx = idx * size;
 			// Only the first quad starts at u = 0. Each later quad reuses the end UVs of the
