@@ -17,12 +17,11 @@ public class GridWorldUnit : MonoBehaviour
 
 	void OnPress(bool isPressed)
 	{
-		// A tap selects this unit and clears the others of the grid; the release that ends a drag
-		// only clears them, as the centred unit is then chosen by SelectionChange.
+		// A release selects this unit and clears the others of the grid.
 		if (enabled && !isPressed)
 		{
 			foreach (GridWorldUnit unit in transform.parent.GetComponentsInChildren<GridWorldUnit>()) unit.isSelected = false;
-			isSelected = !wasDragging;
+			isSelected = true;
 		}
 		
 		// Only the release that ends a drag reports a change; a plain tap does not. The
