@@ -109,7 +109,8 @@ public class BotonCarImprove : MonoBehaviour {
 
 	/// <summary>
 	/// Buying happens on release and only while the component is enabled. If there is not enough
-	/// money, nothing is bought, but the labels still refresh and the data is still saved.
+	/// money, or every step is already bought, nothing is bought, but the labels still refresh and
+	/// the data is still saved.
 	/// </summary>
 	private void OnPress(bool isPressed)
 	{
@@ -119,7 +120,7 @@ public class BotonCarImprove : MonoBehaviour {
 			switch(ImproveType)
 			{
 			case improveType.Motor:
-				if(Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].motorLevel - 1])
+				if(Singletone<GameManager>.instance.CarUpgrades[sel].motorLevel <= Singletone<GameManager>.instance.carUpgradePrice.Length && Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].motorLevel - 1])
 				{
 					// The price is charged before the level goes up because the price index
 					// depends on the current level. Raising the level first would charge the next
@@ -129,28 +130,28 @@ public class BotonCarImprove : MonoBehaviour {
 				}
 				break;
 			case improveType.Power:
-				if(Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].accelLevel -1])
+				if(Singletone<GameManager>.instance.CarUpgrades[sel].accelLevel <= Singletone<GameManager>.instance.carUpgradePrice.Length && Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].accelLevel -1])
 				{
 					Singletone<GameManager>.instance.currentMoney[sel] -= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].accelLevel - 1];
 					Singletone<GameManager>.instance.CarUpgrades[sel].accelLevel++;
 				}	
 				break;
 			case improveType.Suspension:
-				if(Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].suspensionLevel - 1] )
+				if(Singletone<GameManager>.instance.CarUpgrades[sel].suspensionLevel <= Singletone<GameManager>.instance.carUpgradePrice.Length && Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].suspensionLevel - 1] )
 				{
 					Singletone<GameManager>.instance.currentMoney[sel] -= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].suspensionLevel - 1];
 					Singletone<GameManager>.instance.CarUpgrades[sel].suspensionLevel++;
 				}
 				break;
 			case improveType.Wheels:
-				if(Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].wheelsLevel - 1])
+				if(Singletone<GameManager>.instance.CarUpgrades[sel].wheelsLevel <= Singletone<GameManager>.instance.carUpgradePrice.Length && Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].wheelsLevel - 1])
 				{
 					Singletone<GameManager>.instance.currentMoney[sel] -= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].wheelsLevel - 1];
 					Singletone<GameManager>.instance.CarUpgrades[sel].wheelsLevel++;
 				}
 				break;
 			case improveType.Four:
-				if(Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].fourLevel - 1])
+				if(Singletone<GameManager>.instance.CarUpgrades[sel].fourLevel <= Singletone<GameManager>.instance.carUpgradePrice.Length && Singletone<GameManager>.instance.currentMoney[sel] >= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].fourLevel - 1])
 				{
 					Singletone<GameManager>.instance.currentMoney[sel] -= Singletone<GameManager>.instance.carUpgradePrice[Singletone<GameManager>.instance.CarUpgrades[sel].fourLevel - 1];
 					Singletone<GameManager>.instance.CarUpgrades[sel].fourLevel++;
